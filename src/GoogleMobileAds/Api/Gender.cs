@@ -1,0 +1,10 @@
+/*
+ * Gender categories with fixed integer codes, where Unknown is zero.
+ */
+namespace GoogleMobileAds.Api {
+  public enum Gender {
+    Unknown = 0,
+    Male = 1,
+    Female = 2
+  }
+}

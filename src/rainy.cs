@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class rainy : MonoBehaviour
+{
+    RectTransform myrect;
+    float temporary;
+    // Use this for initialization
+    void Start()
+    {
+        myrect = gameObject.GetComponent<RectTransform>();
+        temporary = Time.time + 2;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (temporary < Time.time)
+        {
+            Destroy(gameObject);
+        }
+        else
+        {
+            gameObject.transform.Translate(new Vector3(0, -6, 0));
+        }
+    }
+}
