@@ -7,8 +7,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
-using DG.Tweening.Plugins;
 
 public class AutoDot : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
-using JsonFx.Json;
 
 public class diskManager : MonoBehaviour
 {
@@ -149,7 +148,7 @@ public class diskManager : MonoBehaviour
 
             foreach (FileInfo d in AllFiles)
             {
-                string DirName = d.ToString();
+                string DirName = d.Name;
                 if (DirName.ToLower().Contains("mp4")
                   || DirName.ToLower().Contains("mpg")
                   || DirName.ToLower().Contains("mpeg")
@@ -248,7 +247,7 @@ public class diskManager : MonoBehaviour
 
             for (int i = 0; i < AllFiles.Length; i++)
             {
-                string DirName = AllFiles[i].ToString();
+                string DirName = AllFiles[i].Name;
                 if (DirName.ToLower().Contains("mp4")
                   || DirName.ToLower().Contains("mpg")
                   || DirName.ToLower().Contains("mpeg")
@@ -298,6 +297,7 @@ public class diskManager : MonoBehaviour
                 }
             }
         }
+        PanelFile.GetComponent<AutoFolder>().generateButton(j);
     }
 
     public void CallDirFileSpesifik(string Path, string search)
@@ -350,7 +350,7 @@ public class diskManager : MonoBehaviour
 
             for (int i = 0; i < AllFiles.Length; i++)
             {
-                string DirName = AllFiles[i].ToString();
+                string DirName = AllFiles[i].Name;
                 if (DirName.ToLower().Contains("mp4")
                   || DirName.ToLower().Contains("mpg")
                   || DirName.ToLower().Contains("mpeg")
@@ -403,5 +403,6 @@ public class diskManager : MonoBehaviour
                 }
             }
         }
+        PanelFile.GetComponent<AutoFolder>().generateButton(j);
     }
 }

@@ -138,6 +138,8 @@ public class multiLang : MonoBehaviour
 	}
 	public void setbahasa(string bahasa) {
 		GameObject.Find("dont").GetComponent<videotemp>().bahasa = bahasa;
+		gameObject.GetComponent<katagoriLink>().bahasa = bahasa;
+		gameObject.GetComponent<katagoriLink>().save();
 		int nowlang =0;
 		for(int i=0;i<kodebahasa.Length;i++) {
 			if(kodebahasa[i] == bahasa) {

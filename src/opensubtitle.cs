@@ -106,7 +106,7 @@ public class opensubtitle : MonoBehaviour
 			}
 			for (int i = 0; i < datafile.Length; i++)
 			{
-				string curdir = datafile[i].ToString();
+				string curdir = datafile[i].Name;
 				if (curdir.ToLower ().Contains ("srt")) {
 					AllOpen.Add (curdir);
 					GameObject panel = Instantiate (Resources.Load ("Button/filespawn"), transform.position, transform.rotation) as GameObject;
@@ -129,5 +129,6 @@ public class opensubtitle : MonoBehaviour
 				}
 			}
 		}
+		PanelFile.GetComponent<AutoFolder>().generateButton(counter);
 	}
 }

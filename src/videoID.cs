@@ -5,8 +5,6 @@ using UnityEngine.Video;
 using System.IO;
 using UnityEngine.UI;
 using UnityEngine.Networking;
-using SimpleFileBrowser;
-using DG.Tweening;
 using UnityEngine.SceneManagement;
 public class videoID : MonoBehaviour
 {
@@ -228,7 +226,7 @@ public class videoID : MonoBehaviour
 
                 if (GameObject.Find("MainSrc").GetComponent<katagoriLink>().isconected)
                 {
-                    if (GameObject.Find("MainSrc").GetComponent<katagoriLink>().isparent||GameObject.Find("MainSrc").GetComponent<katagoriLink>().streammode)
+                    if (GameObject.Find("MainSrc").GetComponent<katagoriLink>().isparent||GameObject.Find("MainSrc").GetComponent<katagoriLink>().streamMode)
                     {
                     GameObject.Find("MainSrc").GetComponent<katagoriLink>().donttouch = true;
 

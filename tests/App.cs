@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the host's scenes on a data folder of its own; frames run at once.</summary>
+static class App
+{
+    public static Host Start(Action prefs = null, string data = null)
+    {
+        data = data ?? Path.Combine(Path.GetTempPath(), "vk-" + Guid.NewGuid().ToString("N"));
+        Application.persistentDataPath = data;
+        prefs?.Invoke();
+        return new Host(data) { realtime = false };
+    }
+
+    /// <summary>Runs frames until the condition holds, waiting a little for loads.</summary>
+    public static void Until(this Host host, Func<bool> condition, int frames = 600)
+    {
+        for (int i = 0; i < frames && !condition(); i++)
+        {
+            host.Frames(1);
+            Thread.Sleep(2);
+        }
+        Assert.True(condition());
+    }
+
+    public static T Get<T>(string path) { return Host.Find(path).GetComponent<T>(); }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StartTest
+{
+    [Fact]
+    public void MainSceneShowsSavedCategoriesAndTheirVideos()
+    {
+        var host = App.Start(() =>
+        {
+            PlayerPrefs.SetString("Kategori", "Animals\nSongs");
+            PlayerPrefs.SetString("link", "http://127.0.0.1:1/a\nhttp://127.0.0.1:1/b");
+            PlayerPrefs.SetString("judul", "Cats\nAbc song");
+            PlayerPrefs.SetString("TypeSave", "1\n1");
+            PlayerPrefs.SetString("Kategorylink", "Animals\nSongs");
+        });
+        var percent = App.Get<Text>("loadtext");
+        host.Until(() => GameObject.Find("loading") == null);
+        Assert.Equal("100%", percent.text);
+        var screen = host.Run("screen");
+        Assert.Matches("PanelMenu\n  kategori .*\n    Text \"Animals\"\n  kategori .*\n    Text \"Songs\"", screen);
+        screen = host.Run("click PanelMenu/1", "screen");
+        Assert.Contains("text \"Abc song\"", screen);
+        Assert.DoesNotContain("Cats", screen);
+    }
+}
