@@ -58,7 +58,7 @@ public class diskManager : MonoBehaviour
         if (lastdisk.Count > 1)
         {
             CallDirFile(lastdisk[lastdisk.Count - 2]);
-            lastdisk.RemoveAt(lastdisk.Count - 2);
+            lastdisk.RemoveAt(lastdisk.Count - 1);
         }
         else
         {
@@ -162,7 +162,7 @@ public class diskManager : MonoBehaviour
                     bool same = false;
                     for (int j = 0; j < this.gameObject.GetComponent<katagoriLink>().Kategori.Count; j++)
                     {
-                        if(this.gameObject.GetComponent<katagoriLink>().Kategori[j].Contains(title[3]))
+                        if(this.gameObject.GetComponent<katagoriLink>().Kategori[j] == title[3])
                         {
                             same = true;
                         }
@@ -209,6 +209,7 @@ public class diskManager : MonoBehaviour
         int j = 0;
 
         Currselect.text = Path;
+        CurrrentSelected = Path;
 
         sprites = Resources.LoadAll<Sprite>("image/icon");
 
