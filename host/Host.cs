@@ -79,12 +79,13 @@ public class Host
                 Frames(1);
                 break;
             case "hold":
-                int frames = Math.Max(2, (int)Math.Round(Number(arg) * 30));
+            case "swipe":
+                int frames = Math.Max(2, (int)Math.Round(Number(arg) * 30) + 1);
                 for (int i = 0; i < frames; i++)
                 {
-                    var phase = i == 0 ? TouchPhase.Began : i == frames - 1 ? TouchPhase.Ended : TouchPhase.Stationary;
+                    var phase = i == 0 ? TouchPhase.Began : i == frames - 1 ? TouchPhase.Ended : words[0] == "swipe" ? TouchPhase.Moved : TouchPhase.Stationary;
                     Input.touches.Clear();
-                    Input.touches.Add(new Touch { phase = phase });
+                    Input.touches.Add(new Touch { phase = phase, position = new Vector2(words[0] == "swipe" ? i * 20 : 0, 0) });
                     Frames(1);
                 }
                 Input.touches.Clear();

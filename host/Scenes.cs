@@ -240,6 +240,7 @@ public static class Scenes
 
         var video = Button("video", null);
         var vid = Add<videoID>(video);
+        vid.path = string.Empty; // a serialized string field: empty, not null, in the prefab
         Add<VideoPlayer>(video);
         Add<RawImage>(Make("tnbl", video));
         Add<Image>(Make("imagebtm", video));

@@ -402,6 +402,7 @@ public class Youtube_Extraktor : MonoBehaviour
                     //store the posiion where you first touch the screen
                     startPos = touch.position;
                     firsttime = timesecon;
+                    swap = false;
                     break;
                 case TouchPhase.Moved:
                     //calculate the direction of translation between where you lift 
