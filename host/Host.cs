@@ -80,7 +80,7 @@ public class Host
                 break;
             case "hold":
             case "swipe":
-                int frames = Math.Max(2, (int)Math.Round(Number(arg) * 30) + 1);
+                int frames = Math.Max(2, (int)Math.Round(Number(arg) * 30));
                 for (int i = 0; i < frames; i++)
                 {
                     var phase = i == 0 ? TouchPhase.Began : i == frames - 1 ? TouchPhase.Ended : words[0] == "swipe" ? TouchPhase.Moved : TouchPhase.Stationary;

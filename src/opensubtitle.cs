@@ -61,7 +61,7 @@ public class opensubtitle : MonoBehaviour
 			fromback=true;
 			if(lastdisk.Count > 1) {
 				CallDirFile (lastdisk[lastdisk.Count-2]);
-				lastdisk.RemoveAt (lastdisk.Count - 2);
+				lastdisk.RemoveAt (lastdisk.Count - 1);
 			}
 			else if(lastdisk.Count > 0) {
 					AllDisk();

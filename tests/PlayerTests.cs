@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
@@ -15,7 +14,11 @@ public class PlayerTests : IDisposable
     readonly string dir = Directory.CreateDirectory("/mnt/sdcard/vk-" + Guid.NewGuid().ToString("N")).FullName;
     Host host;
 
-    public void Dispose() { Directory.Delete(dir, true); }
+    public void Dispose()
+    {
+        Microphone.plugged.Clear();
+        Directory.Delete(dir, true);
+    }
 
     /// <summary>An MP4 whose mvhd box gives its length in seconds.</summary>
     string Video(string name, byte seconds)
@@ -150,9 +153,12 @@ public class PlayerTests : IDisposable
         Assert.Contains("\"Back\"", folder);
         Assert.Contains("\"more\"", folder);
         Assert.Contains("\"a.srt\"", folder);
-        Tap("Back");
-        Assert.Contains(dir, chooser.AllOpen);
-        Tap(Path.GetFileName(dir));
+        for (int again = 0; again < 2; again++)
+        {
+            Tap("Back");
+            Assert.Contains(dir, chooser.AllOpen);
+            Tap(Path.GetFileName(dir));
+        }
         Assert.DoesNotContain("\nsubtitle\n", Tap("b.srt"));
         host.Until(() => text.text == "Bye");
         Assert.DoesNotContain("\nsubtitle\n", host.Run("click gui/subfile", "click subtitle/subclose", "screen"));
@@ -178,11 +184,12 @@ public class PlayerTests : IDisposable
     [Fact]
     public void RemoteCommandsDriveTheMenuTheVideoTilesAndThePlayer()
     {
-        string a = Video("a", 60), b = Video("b", 60);
-        Main(new[] { a, b }, "K1", "K2", "K3", "K4", "K5");
+        string a = Video("a", 60), b = Video("b", 60), c = Video("c", 60);
+        Main(new[] { a, b, c }, "K1", "K2", "K3", "K4", "K5");
         var remote = App.Get<remotescript>("MainSrc");
         var list = App.Get<katagoriLink>("MainSrc");
         var menu = (RectTransform)GameObject.Find("PanelMenu").transform;
+        var row = (RectTransform)GameObject.Find("PanelVideo").transform;
         void Send(string button, Func<bool> done) { host.Run("click " + button); host.Until(done); }
 
         Send("left", () => list.Page > 0);
@@ -192,13 +199,14 @@ public class PlayerTests : IDisposable
         Assert.Equal(0, menu.offsetMin.x);
         Send("vidright", () => remote.indextvideo == 1);
         Assert.Matches("imagebtm \\[ 225,225,225,170]\n.*\n  video .*\n.*\n    imagebtm \\[ 105,235,225,170]", host.Run("screen"));
+        Assert.True(row.offsetMin.x < 0);
         Send("vidleft", () => remote.indextvideo == 0);
-        Send("vidleft", () => remote.indextvideo == 1);
+        Assert.Equal(0, row.offsetMin.x);
+        Send("vidleft", () => remote.indextvideo == 2);
         Send("enter", () => GameObject.Find("gui") != null);
         var player = Playing();
-        Assert.Equal("file://" + b, player.videoPlayer.url);
+        Assert.Equal("file://" + c, player.videoPlayer.url);
 
-        host.Run("mic on");
         Send("pause", () => player.videoPlayer.isPaused);
         Send("micme", () => host.Run("screen").Contains("  mic [ 255,0,0,255]"));
         Send("lockme", () => host.Run("screen").Contains("  lock [ 255,0,0,152]"));
