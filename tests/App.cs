@@ -6,13 +6,17 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Starts the host's scenes on a data folder of its own; frames run at once.</summary>
+/// <summary>Starts the host's scenes on a data folder of its own, the device's network on, no
+/// headset and no text typed; frames run at once.</summary>
 static class App
 {
     public static Host Start(Action prefs = null, string data = null)
     {
         data = data ?? Path.Combine(Path.GetTempPath(), "vk-" + Guid.NewGuid().ToString("N"));
         Application.persistentDataPath = data;
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Microphone.plugged.Clear();
+        TouchScreenKeyboard.typed = false;
         prefs?.Invoke();
         return new Host(data) { realtime = false };
     }
