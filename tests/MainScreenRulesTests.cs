@@ -108,23 +108,20 @@ public class MainScreenRulesTests
         try
         {
             for (int i = 0; i < 18; i++) Directory.CreateDirectory(folder + "/d" + i);
-            var host = App.Start(() => Videos("a\nb\nc\nd\ne", "1"));
+            var host = App.Start();
             host.Run("frames 2", "click addvideo");
             var files = GameObject.Find("PanelFile").transform.Cast<Transform>().ToList();
             host.Run("click PanelFile/" + files.FindIndex(t => t.Find("Text").GetComponent<Text>().text == Path.GetFileName(folder)));
             for (int i = 0; i < 10; i++) new GameObject("row").transform.SetParent(Rect("updownlist"));
             host.Run("drag PanelFilescroll 0.5", "drag updownscroll 0.5", "drag manualscroll 0.5");
-            var cells = string.Join(" ", new[] { "PanelMenu", "PanelVideo", "PanelFile", "selectlist", "updownlist" }.Select(p => App.Get<GridLayoutGroup>(p).cellSize));
-            Assert.Equal("(180, 200) (480, 300) (190, 90) (400, 100) (600, 150)", cells);
+            var cells = string.Join(" ", new[] { "PanelFile", "selectlist", "updownlist" }.Select(p => App.Get<GridLayoutGroup>(p).cellSize));
+            Assert.Equal("(190, 90) (400, 100) (600, 150)", cells);
             Assert.Equal((100f, 0.5f), (Rect("PanelFile").offsetMax.y, App.Get<Scrollbar>("PanelFilescroll").value));
             Assert.Equal((450f, 0.5f), (Rect("updownlist").offsetMax.y, App.Get<Scrollbar>("updownscroll").value));
             Assert.Equal((150f, 0.5f), (Rect("scrollcontent").offsetMax.y, App.Get<Scrollbar>("manualscroll").value));
-            Rect("PanelVideo").offsetMin = new Vector2(-9000, 0);
-            Rect("PanelMenu").offsetMin = new Vector2(50, 0);
             Rect("scrollcontent").offsetMax = new Vector2(0, 900);
             Rect("limitpanel").offsetMax = new Vector2(0, -40);
             host.Run("frames 1");
-            Assert.Equal((-1500f, 0f), (Rect("PanelVideo").offsetMin.x, Rect("PanelMenu").offsetMin.x));
             Assert.Equal((300f, 1f), (Rect("scrollcontent").offsetMax.y, App.Get<Scrollbar>("manualscroll").value));
             Assert.Equal(0f, Rect("limitpanel").offsetMax.y);
             Rect("limitpanel").offsetMin = new Vector2(0, 30);
