@@ -98,7 +98,6 @@ namespace UnityEngine
         public void SetActive(bool value) { active = value; }
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
-        public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
         public T AddComponent<T>() where T : Component, new()
         {
             var c = new T { gameObject = this };
