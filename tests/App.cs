@@ -32,5 +32,15 @@ static class App
         Assert.True(condition());
     }
 
+    /// <summary>Saves the category list and the videos' lists, each joined by new lines.</summary>
+    public static void Videos(string categories, string links, string titles, string types, string videoCategories)
+    {
+        PlayerPrefs.SetString("Kategori", categories);
+        PlayerPrefs.SetString("link", links);
+        PlayerPrefs.SetString("judul", titles);
+        PlayerPrefs.SetString("TypeSave", types);
+        PlayerPrefs.SetString("Kategorylink", videoCategories);
+    }
+
     public static T Get<T>(string path) { return Host.Find(path).GetComponent<T>(); }
 }

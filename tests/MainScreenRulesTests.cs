@@ -10,11 +10,7 @@ public class MainScreenRulesTests
 {
     static void Videos(string links, string type)
     {
-        PlayerPrefs.SetString("Kategori", "Mine");
-        PlayerPrefs.SetString("link", links);
-        PlayerPrefs.SetString("judul", links.Replace("/", "").Replace(":", ""));
-        PlayerPrefs.SetString("TypeSave", string.Join("\n", links.Split('\n').Select(l => type)));
-        PlayerPrefs.SetString("Kategorylink", string.Join("\n", links.Split('\n').Select(l => "Mine")));
+        App.Videos("Mine", links, links.Replace("/", "").Replace(":", ""), string.Join("\n", links.Split('\n').Select(l => type)), string.Join("\n", links.Split('\n').Select(l => "Mine")));
     }
 
     [Fact]

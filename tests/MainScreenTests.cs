@@ -70,11 +70,7 @@ public class MainScreenTests
     {
         var host = App.Start(() =>
         {
-            PlayerPrefs.SetString("Kategori", "A\nB\nC\nD\nE\nF");
-            PlayerPrefs.SetString("link", "http://127.0.0.1:1/a\nhttp://127.0.0.1:1/b\nhttp://127.0.0.1:1/c\nhttp://127.0.0.1:1/d");
-            PlayerPrefs.SetString("judul", "a\nb\nc\nd");
-            PlayerPrefs.SetString("TypeSave", "1\n1\n1\n1");
-            PlayerPrefs.SetString("Kategorylink", "A\nA\nA\nB");
+            App.Videos("A\nB\nC\nD\nE\nF", "http://127.0.0.1:1/a\nhttp://127.0.0.1:1/b\nhttp://127.0.0.1:1/c\nhttp://127.0.0.1:1/d", "a\nb\nc\nd", "1\n1\n1\n1", "A\nA\nA\nB");
         });
         ScanDone(host);
         var menu = App.Get<RectTransform>("PanelMenu");
@@ -182,11 +178,7 @@ public class MainScreenTests
         File.WriteAllBytes(file, Mp4());
         Action prefs = () =>
         {
-            PlayerPrefs.SetString("Kategori", id);
-            PlayerPrefs.SetString("link", file);
-            PlayerPrefs.SetString("judul", id);
-            PlayerPrefs.SetString("TypeSave", "0");
-            PlayerPrefs.SetString("Kategorylink", id);
+            App.Videos(id, file, id, "0", id);
         };
         try
         {
@@ -219,11 +211,7 @@ public class MainScreenTests
         {
             var host = App.Start(() =>
             {
-                PlayerPrefs.SetString("Kategori", id);
-                PlayerPrefs.SetString("link", string.Join("\n", files));
-                PlayerPrefs.SetString("judul", "a\nb\ngone");
-                PlayerPrefs.SetString("TypeSave", "0\n0\n0");
-                PlayerPrefs.SetString("Kategorylink", id + "\n" + id + "\n" + id);
+                App.Videos(id, string.Join("\n", files), "a\nb\ngone", "0\n0\n0", id + "\n" + id + "\n" + id);
             });
             host.Run("frames 2", "click PanelVideo/1", "frames 1");
             Assert.StartsWith("PlayerScene", Host.Screen());
@@ -250,11 +238,7 @@ public class MainScreenTests
             http.files["/v.mp4"] = Mp4();
             Action prefs = () =>
             {
-                PlayerPrefs.SetString("Kategori", "K");
-                PlayerPrefs.SetString("link", http.root + "ok\n" + http.root + "bad");
-                PlayerPrefs.SetString("judul", id + "\n" + id + "x");
-                PlayerPrefs.SetString("TypeSave", "1\n1");
-                PlayerPrefs.SetString("Kategorylink", "K\nK");
+                App.Videos("K", http.root + "ok\n" + http.root + "bad", id + "\n" + id + "x", "1\n1", "K\nK");
             };
             try
             {

@@ -38,11 +38,7 @@ public class PlayerTests : IDisposable
         var names = others.Concat(videos.Select(v => "Clips")).ToArray();
         host = App.Start(() =>
         {
-            PlayerPrefs.SetString("Kategori", string.Join("\n", others.Prepend("Clips")));
-            PlayerPrefs.SetString("link", string.Join("\n", others.Concat(videos)));
-            PlayerPrefs.SetString("judul", string.Join("\n", names));
-            PlayerPrefs.SetString("TypeSave", string.Join("\n", names.Select(n => "0")));
-            PlayerPrefs.SetString("Kategorylink", string.Join("\n", names));
+            App.Videos(string.Join("\n", others.Prepend("Clips")), string.Join("\n", others.Concat(videos)), string.Join("\n", names), string.Join("\n", names.Select(n => "0")), string.Join("\n", names));
         });
         host.Until(() => GameObject.Find("loading") == null);
     }

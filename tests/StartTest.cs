@@ -9,11 +9,7 @@ public class StartTest
     {
         var host = App.Start(() =>
         {
-            PlayerPrefs.SetString("Kategori", "Animals\nSongs");
-            PlayerPrefs.SetString("link", "http://127.0.0.1:1/a\nhttp://127.0.0.1:1/b");
-            PlayerPrefs.SetString("judul", "Cats\nAbc song");
-            PlayerPrefs.SetString("TypeSave", "1\n1");
-            PlayerPrefs.SetString("Kategorylink", "Animals\nSongs");
+            App.Videos("Animals\nSongs", "http://127.0.0.1:1/a\nhttp://127.0.0.1:1/b", "Cats\nAbc song", "1\n1", "Animals\nSongs");
         });
         var percent = App.Get<Text>("loadtext");
         host.Until(() => GameObject.Find("loading") == null);
