@@ -27,4 +27,10 @@ public class SubtitleDisplayer : MonoBehaviour
         }
         text.text = string.Empty;
     }
+
+    public new void StopAllCoroutines()
+    {
+        base.StopAllCoroutines();
+        text.text = string.Empty;
+    }
 }

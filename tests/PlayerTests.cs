@@ -138,6 +138,8 @@ public class PlayerTests : IDisposable
         Assert.Contains("  sub [ 255,0,0,255]", host.Run("click gui/sub", "screen"));
         host.Until(() => text.text == "Hello");
         host.Until(() => text.text == "");
+        host.Run("click gui/sub", "click gui/sub");
+        host.Until(() => text.text == "World");
         host.Run("click gui/sub", "wait 2");
         Assert.Equal("", text.text);
 
