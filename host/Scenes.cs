@@ -126,17 +126,24 @@ public static class Scenes
         ml.katasearch = Label("katasearch", labels);
         ml.titlesearchoffline = Label("titlesearchoffline", labels);
         ml.pilihoffline = Label("pilihoffline", labels);
+        var select = Make("selectlist", null, 400, 400);
+        Add<GridLayoutGroup>(select);
         foreach (var code in new[] { "en", "id", "fr", "de", "it", "sp", "pt" })
-            Button(code, null, () => ml.setbahasa(code));
+            Button(code, select, () => ml.setbahasa(code));
+        Add<autoselect>(select).generateButton();
         Add<YoutubeUrl>(src);
         Overlay(src);
         var remote = Add<remotescript>(src);
-        Button("left", null, remote.setleft);
-        Button("right", null, remote.setright);
-        Button("vidleft", null, remote.selectvideoleft);
-        Button("vidright", null, remote.selectvideoright);
-        Button("enter", null, remote.enter);
-        Button("quit", null, remote.quit);
+        var updown = Make("updownlist", null, 600, 600);
+        Add<GridLayoutGroup>(updown);
+        var ud = Add<autogrupatasbawah>(updown);
+        ud.myScrollbar = Drag(Add<Scrollbar>(Make("updownscroll")), ud.isdraged, ud.isrelease);
+        Button("left", updown, remote.setleft);
+        Button("right", updown, remote.setright);
+        Button("vidleft", updown, remote.selectvideoleft);
+        Button("vidright", updown, remote.selectvideoright);
+        Button("enter", updown, remote.enter);
+        Button("quit", updown, remote.quit);
 
         var load = Add<loading>(Make("loading"));
         load.myslider = Add<Slider>(Make("loadslider", load.gameObject));
@@ -164,13 +171,6 @@ public static class Scenes
         }
         Button("neweye", null, dots.generateEye);
 
-        var select = Make("selectlist", null, 400, 400);
-        Add<GridLayoutGroup>(select);
-        Add<autoselect>(select);
-        var updown = Make("updownlist", null, 600, 600);
-        Add<GridLayoutGroup>(updown);
-        var ud = Add<autogrupatasbawah>(updown);
-        ud.myScrollbar = Drag(Add<Scrollbar>(Make("updownscroll")), ud.isdraged, ud.isrelease);
         Add<AutoLimit>(Make("limitpanel", null, 400, 800));
         var content = Make("scrollcontent", null, 400, 800);
         ((RectTransform)content.transform).offsetMin = new Vector2(0, -300);
