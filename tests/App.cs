@@ -12,6 +12,7 @@ static class App
 {
     public static Host Start(Action prefs = null, string data = null)
     {
+        ThreadPool.SetMinThreads(8, 8); // a held test server blocks pool threads; loads must not queue behind it
         data = data ?? Path.Combine(Path.GetTempPath(), "vk-" + Guid.NewGuid().ToString("N"));
         Application.persistentDataPath = data;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
