@@ -52,7 +52,7 @@ public class AutoFolder : MonoBehaviour {
                 float hasil = myScrollbar.value * hitung;
                 myrect.offsetMax = new Vector2(0, hasil);
             } else {
-                myScrollbar.value = myrect.offsetMax.y / hitung;
+                myScrollbar.value = hitung > 0 ? myrect.offsetMax.y / hitung : 0;
             }
             if (myrect.offsetMax.y < 0) {
                 myrect.offsetMax = new Vector2(0, 0);

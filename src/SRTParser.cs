@@ -12,7 +12,7 @@ using System;
 public class SRTParser
 {
 
-	List<SubtitleBlock> _subtitles;
+	List<SubtitleBlock> _subtitles = new List<SubtitleBlock>();
 
 	public SRTParser( string textAsset )
 	{
@@ -102,9 +102,9 @@ public class SRTParser
 		{
 			SubtitleBlock block = _subtitles[ 0 ];
 
-			// At most one block is dropped per call. With blocks at 1–3 s and 5–7 s, a call at 4
-			// drops the first block and returns Blank because 5 > 4.
-			if( time >= block.To )
+			// Every block that has ended is dropped. With blocks at 1–3 s and 5–7 s, a call at 4
+			// drops the first block and returns Blank because 5 > 4; a call at 8 drops both.
+			while( time >= block.To )
 			{
 				_subtitles.RemoveAt( 0 );
 

@@ -139,6 +139,8 @@ public class Youtube_Extraktor : MonoBehaviour
                 if (audioSourcemic)
                 {
                     audioSourcemic.Stop();
+                    Microphone.End(Microphone.devices[0]);
+                    Destroy(audioSourcemic);
                 }
             }
         }
@@ -205,7 +207,6 @@ public class Youtube_Extraktor : MonoBehaviour
     }
     public string getbackvideo()
     {
-        string urllink = linkNext[linkcount];
         if (linkcount > 0)
         {
             linkcount -= 1;
@@ -214,6 +215,7 @@ public class Youtube_Extraktor : MonoBehaviour
         {
             linkcount = linkNext.Count - 1;
         }
+        string urllink = linkNext[linkcount > 0 ? linkcount - 1 : linkNext.Count - 1];
         return urllink;
     }
 
@@ -278,8 +280,10 @@ public class Youtube_Extraktor : MonoBehaviour
 
         if (!File.Exists(path))
         {
-            playnext(getnextvideo());
-
+            if (linkNext.Exists(File.Exists))
+                playnext(getnextvideo());
+            else
+                stopvideo();
         }
         else
         {

@@ -62,7 +62,7 @@ public class autogrupatasbawah : MonoBehaviour {
             }else{
                 float hitung = devault * (Maxbutton - ButtonToDisplay);
                 float DegNya = myrect.offsetMax.y;
-                myScrollbar.value = DegNya / hitung;
+                myScrollbar.value = hitung > 0 ? DegNya / hitung : 0;
                 if (DegNya < 0) {
                     myrect.offsetMax = new Vector2(0, 0);
                 }

@@ -37,8 +37,11 @@ public class diskManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (mysearch.text != string.Empty && touchScreenKeyboard.done)
+        if (mysearch.text != string.Empty && touchScreenKeyboard.done && mysearch.text != text)
+        {
+            text = mysearch.text;
             CallDirFileSpesifik(CurrrentSelected, mysearch.text);
+        }
 
         if (folder.Count > 0)
         {
@@ -69,6 +72,7 @@ public class diskManager : MonoBehaviour
                 lastdisk.RemoveAt(0);
             }
         }
+        fromback = false;
     }
 
     private string getslash()
@@ -80,6 +84,7 @@ public class diskManager : MonoBehaviour
     {
         foreach (Transform obj in PanelDisk.transform)
             Destroy(obj.gameObject);
+        Disk.Clear();
 
         string[] allDrive = new string[] { "/mnt/sdcard", "/mnt/extSdCard", "/storage/extSdCard", "/storage/sdcard1", "/storage/usbcard", "/storage/sdcard0" };
 
@@ -149,12 +154,12 @@ public class diskManager : MonoBehaviour
             foreach (FileInfo d in AllFiles)
             {
                 string DirName = d.Name;
-                if (DirName.ToLower().Contains("mp4")
-                  || DirName.ToLower().Contains("mpg")
-                  || DirName.ToLower().Contains("mpeg")
-                  || DirName.ToLower().Contains("webm")
-                  || DirName.ToLower().Contains("ogv")
-                  || DirName.ToLower().Contains("wp8"))
+                if (DirName.ToLower().EndsWith(".mp4")
+                  || DirName.ToLower().EndsWith(".mpg")
+                  || DirName.ToLower().EndsWith(".mpeg")
+                  || DirName.ToLower().EndsWith(".webm")
+                  || DirName.ToLower().EndsWith(".ogv")
+                  || DirName.ToLower().EndsWith(".wp8"))
                 {
                     string url = Path + getslash() + DirName;
 
@@ -249,12 +254,12 @@ public class diskManager : MonoBehaviour
             for (int i = 0; i < AllFiles.Length; i++)
             {
                 string DirName = AllFiles[i].Name;
-                if (DirName.ToLower().Contains("mp4")
-                  || DirName.ToLower().Contains("mpg")
-                  || DirName.ToLower().Contains("mpeg")
-                  || DirName.ToLower().Contains("webm")
-                  || DirName.ToLower().Contains("ogv")
-                  || DirName.ToLower().Contains("wp8"))
+                if (DirName.ToLower().EndsWith(".mp4")
+                  || DirName.ToLower().EndsWith(".mpg")
+                  || DirName.ToLower().EndsWith(".mpeg")
+                  || DirName.ToLower().EndsWith(".webm")
+                  || DirName.ToLower().EndsWith(".ogv")
+                  || DirName.ToLower().EndsWith(".wp8"))
                 {
                     AllOpen.Add(DirName);
 
@@ -352,12 +357,12 @@ public class diskManager : MonoBehaviour
             for (int i = 0; i < AllFiles.Length; i++)
             {
                 string DirName = AllFiles[i].Name;
-                if (DirName.ToLower().Contains("mp4")
-                  || DirName.ToLower().Contains("mpg")
-                  || DirName.ToLower().Contains("mpeg")
-                  || DirName.ToLower().Contains("webm")
-                  || DirName.ToLower().Contains("ogv")
-                  || DirName.ToLower().Contains("wp8"))
+                if (DirName.ToLower().EndsWith(".mp4")
+                  || DirName.ToLower().EndsWith(".mpg")
+                  || DirName.ToLower().EndsWith(".mpeg")
+                  || DirName.ToLower().EndsWith(".webm")
+                  || DirName.ToLower().EndsWith(".ogv")
+                  || DirName.ToLower().EndsWith(".wp8"))
                 {
                     if (DirName.ToLower().Contains(search.ToLower()))
                     {

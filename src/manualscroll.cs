@@ -37,7 +37,7 @@ public class manualscroll : MonoBehaviour
             {
                 myscroll.offsetMax = new Vector2(0,maxx);
             }
-            maxvalue.value = myscroll.offsetMax.y / maxx;
+            maxvalue.value = maxx > 0 ? myscroll.offsetMax.y / maxx : 0;
             myscroll.offsetMin = new Vector2(0, -maxx);
         }
         else

@@ -27,6 +27,7 @@ public class opensubtitle : MonoBehaviour
 	{
 		foreach (Transform child in PanelFile.transform)
 			Destroy(child.gameObject);
+		Disk.Clear();
 
 		//android
 		string[] path_files = { "/mnt/sdcard", "/mnt/extSdCard", "/storage/extSdCard", "/storage/sdcard1", "/storage/usbcard","/storage/sdcard0" };
@@ -67,6 +68,7 @@ public class opensubtitle : MonoBehaviour
 					AllDisk();
 					lastdisk.RemoveAt (0);
 			}
+			fromback = false;
 		});
 		if (!fromback) {
 			lastdisk.Add (Path);
@@ -107,7 +109,7 @@ public class opensubtitle : MonoBehaviour
 			for (int i = 0; i < datafile.Length; i++)
 			{
 				string curdir = datafile[i].Name;
-				if (curdir.ToLower ().Contains ("srt")) {
+				if (curdir.ToLower ().EndsWith (".srt")) {
 					AllOpen.Add (curdir);
 					GameObject panel = Instantiate (Resources.Load ("Button/filespawn"), transform.position, transform.rotation) as GameObject;
 					panel.transform.SetParent (PanelFile.transform, false);

@@ -16,6 +16,7 @@ public class random : MonoBehaviour
     }
 
 	public void mulai() {
+		StopAllCoroutines();
 		myimage = gameObject.GetComponent<Image>();
 		StartCoroutine(MyCoroutine(0.3f));
 		targetx = Random.Range(0, 255);

@@ -196,7 +196,8 @@ public class remotescript : MonoBehaviour
 				else if (GameObject.Find ("dont").GetComponent<CreateServer> ().recevied.Contains ("entr")) {
 					GameObject.Find ("MainSrc").GetComponent<katagoriLink> ().firsttime = GameObject.Find ("MainSrc").GetComponent<katagoriLink> ().timesecon;
 					// Opens the highlighted video by clicking its tile.
-					video [indextvideo].GetComponent<Button> ().onClick.Invoke ();
+					if (indextvideo >= 0 && indextvideo < video.Count)
+						video [indextvideo].GetComponent<Button> ().onClick.Invoke ();
 					GameObject.Find ("dont").GetComponent<CreateServer> ().boadcast = false;
 				}
 				else if (GameObject.Find ("dont").GetComponent<CreateServer> ().recevied.Contains ("quit")) {

@@ -81,6 +81,7 @@ public class videoID : MonoBehaviour
         {
             print(www.error);
         }
+        www.Dispose();
     }
 
     void Update()
@@ -287,6 +288,7 @@ public class videoID : MonoBehaviour
             GameObject.Find("MainSrc").GetComponent<ManageOverlay>().setOverLay(GameObject.Find("MainSrc").GetComponent<multiLang>().getinfo(), GameObject.Find("MainSrc").GetComponent<multiLang>().errorku());
             StopCoroutine(downloadLists(URLmyADS, path));
         }
+        www.Dispose();
 
     }
 }

@@ -104,10 +104,15 @@ public class MainScreenRulesTests
         try
         {
             for (int i = 0; i < 18; i++) Directory.CreateDirectory(folder + "/d" + i);
+            for (int i = 0; i < 7; i++) Directory.CreateDirectory(folder + "/d0/e" + i);
             var host = App.Start();
             host.Run("frames 2", "click addvideo");
-            var files = GameObject.Find("PanelFile").transform.Cast<Transform>().ToList();
-            host.Run("click PanelFile/" + files.FindIndex(t => t.Find("Text").GetComponent<Text>().text == Path.GetFileName(folder)));
+            void Open(string name)
+            {
+                var files = GameObject.Find("PanelFile").transform.Cast<Transform>().ToList();
+                host.Run("click PanelFile/" + files.FindIndex(t => t.Find("Text").GetComponent<Text>().text == name));
+            }
+            Open(Path.GetFileName(folder));
             host.Run("drag PanelFilescroll 0.5", "drag updownscroll 0.5", "drag manualscroll 0.5");
             var cells = string.Join(" ", new[] { "PanelFile", "selectlist", "updownlist" }.Select(p => App.Get<GridLayoutGroup>(p).cellSize));
             Assert.Equal("(190, 90) (400, 100) (600, 150)", cells);
@@ -124,6 +129,13 @@ public class MainScreenRulesTests
             Rect("limitpanel").offsetMin = new Vector2(0, 30);
             host.Run("frames 1");
             Assert.Equal(0f, Rect("limitpanel").offsetMin.y);
+
+            // Seven entries and four rows fill their grids: the scrollbars rest at 0.
+            Open("d0");
+            UnityEngine.Object.Destroy(Host.Find("updownlist/quit"));
+            UnityEngine.Object.Destroy(Host.Find("updownlist/enter"));
+            host.Run("frames 2");
+            Assert.Equal((0f, 0f), (App.Get<Scrollbar>("PanelFilescroll").value, App.Get<Scrollbar>("updownscroll").value));
         }
         finally { Directory.Delete(folder, true); }
     }

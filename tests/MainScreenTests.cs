@@ -112,6 +112,11 @@ public class MainScreenTests
             Assert.Equal(dir, App.Get<Text>("Currselect").text);
             host.Run("type search LIP", "frames 1");
             Assert.Equal(new[] { "clip.mp4" }, Texts("PanelFile"));
+            host.Run("click back");
+            Assert.Equal(3, Texts("PanelFile").Length);
+            host.Run("click back", "click back", "click back");
+            host.Run("click PanelFile/" + Array.IndexOf(Texts("PanelFile"), id), "click PanelFile/0", "click back");
+            Assert.Equal(dir, App.Get<Text>("Currselect").text);
         }
         finally { Remove(dir); }
     }

@@ -94,9 +94,9 @@ public class PlayerTests : IDisposable
         string a = Video("a", 60), b = Video("b", 60), c = Video("c", 60);
         Main(new string[0]);
         var player = Play(a, a, b, c);
-        var seen = new[] { "prev", "prev", "prev", "next", "next", "next", "next" }
+        var seen = new[] { "next", "next", "prev", "prev", "prev", "next", "next" }
             .Select(button => host.Run("click gui/" + button) + Path.GetFileName(player.videoPlayer.url));
-        Assert.Equal(new[] { "a.mp4", "c.mp4", "b.mp4", "a.mp4", "b.mp4", "c.mp4", "a.mp4" }, seen);
+        Assert.Equal(new[] { "a.mp4", "b.mp4", "a.mp4", "c.mp4", "b.mp4", "c.mp4", "a.mp4" }, seen);
         host.Run("click gui/stop");
         Back();
         foreach (var button in new[] { "next", "prev" })
@@ -105,6 +105,9 @@ public class PlayerTests : IDisposable
             host.Run("click gui/" + button);
             Back();
         }
+        Play(a, Path.Combine(dir, "gone.mp4"));
+        host.Run("click gui/next");
+        Back();
     }
 
     [Fact]
@@ -157,6 +160,13 @@ public class PlayerTests : IDisposable
             Assert.Contains(dir, chooser.AllOpen);
             Tap(Path.GetFileName(dir));
         }
+        Tap("Back");
+        Tap("Back");
+        Tap("/mnt/sdcard");
+        Tap(Path.GetFileName(dir));
+        Tap("Back");
+        Assert.Contains(dir, chooser.AllOpen);
+        Tap(Path.GetFileName(dir));
         Assert.DoesNotContain("\nsubtitle\n", Tap("b.srt"));
         host.Until(() => text.text == "Bye");
         Assert.DoesNotContain("\nsubtitle\n", host.Run("click gui/subfile", "click subtitle/subclose", "screen"));
@@ -209,7 +219,7 @@ public class PlayerTests : IDisposable
         Send("micme", () => host.Run("screen").Contains("  mic [ 255,0,0,255]"));
         Send("lockme", () => host.Run("screen").Contains("  lock [ 255,0,0,152]"));
         Send("nextvid", () => player.videoPlayer.url == "file://" + a);
-        Send("prevvid", () => player.videoPlayer.url == "file://" + b);
+        Send("prevvid", () => player.videoPlayer.url == "file://" + c);
         Send("once", () => host.Run("screen").Contains("  repeat [ 255,0,0,255]"));
         Send("backme", () => SceneManager.GetActiveScene().name == "MainScene");
 

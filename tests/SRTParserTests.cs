@@ -14,8 +14,7 @@ public class SRTParserTests
         var first = parser.GetForTime(1.25f);
         Assert.Equal((7, 1.25, 3.0, 1.75, "Onetwo"), (first.Index, first.From, first.To, first.Length, first.Text));
 
-        // Past the first and second blocks: one call drops only the first.
-        var second = parser.GetForTime(65);
+        var second = parser.GetForTime(63);
         Assert.Equal((8, 62.5, "Later"), (second.Index, second.From, second.Text));
         Assert.Same(SubtitleBlock.Blank, parser.GetForTime(65));
         Assert.Equal("Last", parser.GetForTime(71).Text);

@@ -121,6 +121,7 @@ namespace UnityEngine
             recording.Add(device);
             return new AudioClip { name = device };
         }
+        public static void End(string device) { recording.Remove(device); }
         public static int GetPosition(string device) { return recording.Contains(device) ? 1 : 0; }
     }
 
@@ -209,6 +210,7 @@ namespace UnityEngine
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture { get { return new Texture2D(1, 1) { name = Path.GetFileName(url) }; } }
         public override bool keepWaiting { get { return !done; } }
+        public void Dispose() { bytes = new byte[0]; }
     }
 
     public class AsyncOperation : YieldInstruction { }
