@@ -48,11 +48,9 @@ public class videotemp : MonoBehaviour
         }
         if (!isparent && istime)
         {
-            string myprint = string.Empty;
             if (timecounter + cildtime > maxcounter * 60)
             {
-                Scene currentScenex = SceneManager.GetActiveScene();
-                if (currentScenex.name == "MainScene")
+                if (currentScene.name == "MainScene")
                 {
                     GameObject.Find("MainSrc").GetComponent<katagoriLink>().panelblock.SetActive(true);
                 }else
@@ -62,10 +60,9 @@ public class videotemp : MonoBehaviour
             }
             else
             {
-                Scene currentScenex = SceneManager.GetActiveScene();
-                if (currentScenex.name == "MainScene")
+                if (currentScene.name == "MainScene")
                 {
-                    GameObject.Find("timeme").GetComponent<Text>().text = myprint + "Limit Day : " + Mathf.Round(Mathf.Abs((maxcounter * 60 - (timecounter + cildtime)) / 60)) + " Menit";
+                    GameObject.Find("timeme").GetComponent<Text>().text = "Limit Day : " + Mathf.Round(Mathf.Abs((maxcounter * 60 - (timecounter + cildtime)) / 60)) + " Menit";
                     GameObject.Find("MainSrc").GetComponent<katagoriLink>().panelblock.SetActive(false);
                 }
             }
@@ -77,8 +74,7 @@ public class videotemp : MonoBehaviour
         }
         else
         {
-            var currentScene2 = SceneManager.GetActiveScene();
-            if (currentScene2.name == "MainScene")
+            if (currentScene.name == "MainScene")
             {
                 GameObject.Find("timeme").GetComponent<Text>().text = string.Empty;
                 GameObject.Find("MainSrc").GetComponent<katagoriLink>().panelblock.SetActive(false);
