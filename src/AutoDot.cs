@@ -64,14 +64,14 @@ public class AutoDot : MonoBehaviour
         {
             GameObject game = Instantiate(Resources.Load("Button/dot"), transform.position, transform.rotation) as GameObject;
             game.transform.SetParent(multi.transform, false);
-            game.GetComponent<Image>().color = new Color32((byte)Random.Range(0, 255), (byte)Random.Range(0, 255), (byte)Random.Range(0, 255), (byte)100);
+            game.GetComponent<Image>().color = new Color32((byte)Random.Range(0, 255), (byte)Random.Range(0, 255), (byte)Random.Range(0, 255), 100);
             game.GetComponent<Image>().sprite = Resources.Load<Sprite>("image/" + beta[Shape]);
         }
         for (int i = 0; i < dotx * dotx; i++)
         {
             GameObject game = Instantiate(Resources.Load("Button/dot"), transform.position, transform.rotation) as GameObject;
             game.transform.SetParent(multiMiror.transform, false);
-            game.GetComponent<Image>().color = new Color32((byte)randMiror.x, (byte)randMiror.y, (byte)randMiror.z, (byte)100);
+            game.GetComponent<Image>().color = new Color32((byte)randMiror.x, (byte)randMiror.y, (byte)randMiror.z, 100);
             game.GetComponent<Image>().sprite = Resources.Load<Sprite>("image/" + beta[Shape]);
         }
     }

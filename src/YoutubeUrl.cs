@@ -50,7 +50,7 @@ public class YoutubeUrl : MonoBehaviour {
 			foreach (Group match in regex.Match(html).Groups) {
 				String[] values = Regex.Split(match.ToString().Replace("\\u0026", " &"), ",?url=");
 				foreach (String val in values.Skip(1)) {
-					string Url = val.Split(' ')[0].Split(',')[0].ToString();
+					string Url = val.Split(' ')[0].Split(',')[0];
 					Url = Uri.UnescapeDataString(Url);
 					string checkUrl = Uri.UnescapeDataString(val).ToLower();
 					// Requires a katagoriLink component on the same GameObject, and its isparent

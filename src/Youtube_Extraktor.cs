@@ -120,7 +120,7 @@ public class Youtube_Extraktor : MonoBehaviour
                     int minFreq;
                     int maxFreq;
                     Microphone.GetDeviceCaps(Microphone.devices[0], out minFreq, out maxFreq);
-                    audioSourcemic.clip = Microphone.Start(Microphone.devices[0], true, 1, maxFreq); ;
+                    audioSourcemic.clip = Microphone.Start(Microphone.devices[0], true, 1, maxFreq);
                     while (!(Microphone.GetPosition(Microphone.devices[0]) > 0))
                     {
                     } // Wait until the recording has started.
@@ -231,7 +231,7 @@ public class Youtube_Extraktor : MonoBehaviour
     public void isrelease()
     {
         isBeingDragged = false;
-        videoPlayer.time = myslider.value * ((float)videoPlayer.frameCount / videoPlayer.frameRate);
+        videoPlayer.time = myslider.value * (videoPlayer.frameCount / videoPlayer.frameRate);
 
     }
 
@@ -459,7 +459,7 @@ public class Youtube_Extraktor : MonoBehaviour
             videoplayergui.SetActive(true);
             if (!isBeingDragged)
             {
-                myslider.value = (float)(videoPlayer.time / ((float)videoPlayer.frameCount / videoPlayer.frameRate));
+                myslider.value = (float)(videoPlayer.time / (videoPlayer.frameCount / videoPlayer.frameRate));
             }
 
 
@@ -474,7 +474,7 @@ public class Youtube_Extraktor : MonoBehaviour
         }
 
         #region
-        if (videoPlayer.time / ((float)videoPlayer.frameCount / videoPlayer.frameRate) > 0.989f && closevideo != true)
+        if (videoPlayer.time / (videoPlayer.frameCount / videoPlayer.frameRate) > 0.989f && closevideo != true)
         {
             if (playoce)
             {

@@ -42,7 +42,7 @@ public class manualscroll : MonoBehaviour
         }
         else
         {
-            myscroll.offsetMax = new Vector2(0, (maxvalue.value / 1) * maxx);
+            myscroll.offsetMax = new Vector2(0, maxvalue.value * maxx);
         }
 
     }

@@ -50,7 +50,7 @@ public class random : MonoBehaviour
         {
             tmp3++;
         }
-        myimage.color = new Color32((byte)tmp1, (byte)tmp2, (byte)tmp3, (byte)255); ;
+        myimage.color = new Color32((byte)tmp1, (byte)tmp2, (byte)tmp3, 255);
 
     }
     IEnumerator MyCoroutine(float secon)

@@ -111,8 +111,8 @@ public class remotescript : MonoBehaviour
 					// tiles.
 					menu.Clear();
 					var ww = GameObject.Find ("PanelMenu");
-					foreach (var item in ww.transform) {
-						menu.Add(((Transform)item).gameObject);
+					foreach (Transform item in ww.transform) {
+						menu.Add(item.gameObject);
 					}
 
 					// Stepping left from tile 0 lands on the last tile.
@@ -143,8 +143,8 @@ public class remotescript : MonoBehaviour
 				else if (GameObject.Find ("dont").GetComponent<CreateServer> ().recevied.Contains ("right")) {
 					menu.Clear();
 					var ww = GameObject.Find ("PanelMenu");
-					foreach (var item in ww.transform) {
-						menu.Add(((Transform)item).gameObject);
+					foreach (Transform item in ww.transform) {
+						menu.Add(item.gameObject);
 					}
 					// Stepping right from the last tile returns to tile 0, which also resets the
 					// scroll offset.
@@ -261,8 +261,8 @@ public class remotescript : MonoBehaviour
 		if (SceneManager.GetActiveScene().name == "MainScene") {
 			video.Clear ();
 			var ww = GameObject.Find ("PanelVideo");
-			foreach (var item in ww.transform) {
-				video.Add(((Transform)item).gameObject);
+			foreach (Transform item in ww.transform) {
+				video.Add(item.gameObject);
 			}
 		}
 

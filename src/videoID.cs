@@ -56,7 +56,6 @@ public class videoID : MonoBehaviour
         }
         gameObject.transform.Find("tnbl").gameObject.GetComponent<RawImage>().texture = videoPlayer.texture;
 
-        rt = new RenderTexture(480, 320, 24);
         rt = videoPlayer.texture as RenderTexture;
         videoPlayer.Play();
 
