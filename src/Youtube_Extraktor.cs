@@ -13,27 +13,27 @@ public class Youtube_Extraktor : MonoBehaviour
 {
     public string getinfo()
     {
-        int modcounter = 0;
+        int nowlang = 0;
         for (int i = 0; i < kodebahasa.Length; i++)
         {
             if (kodebahasa[i] == GameObject.Find("dont").GetComponent<videotemp>().bahasa)
             {
-                modcounter = i;
+                nowlang = i;
             }
         }
-        return info[modcounter];
+        return info[nowlang];
     }
     public string getmic()
     {
-        int modcounter = 0;
+        int nowlang = 0;
         for (int i = 0; i < kodebahasa.Length; i++)
         {
             if (kodebahasa[i] == GameObject.Find("dont").GetComponent<videotemp>().bahasa)
             {
-                modcounter = i;
+                nowlang = i;
             }
         }
-        return nomic[modcounter];
+        return nomic[nowlang];
     }
 
     public RawImage image;
@@ -44,10 +44,10 @@ public class Youtube_Extraktor : MonoBehaviour
     public GameObject videoplayergui, myplay, hover;
     public bool isplaying, showhover;
     public float timesecon;
-    bool swap;
+    bool swipe;
     Vector2 startPos, direction;
     float firsttime, HoldTime;
-    bool playoce;
+    bool repeat;
     public Slider myslider;
 
     private AudioSource audioSourcemic;
@@ -313,8 +313,8 @@ public class Youtube_Extraktor : MonoBehaviour
 
     public void playonce(GameObject button)
     {
-        playoce = !playoce;
-        if (playoce)
+        repeat = !repeat;
+        if (repeat)
         {
             button.GetComponent<Image>().color = new Color32(255, 0, 0, 255);
         }
@@ -406,13 +406,13 @@ public class Youtube_Extraktor : MonoBehaviour
                     //store the posiion where you first touch the screen
                     startPos = touch.position;
                     firsttime = timesecon;
-                    swap = false;
+                    swipe = false;
                     break;
                 case TouchPhase.Moved:
                     //calculate the direction of translation between where you lift 
                     //and where you initially touch
                     direction = touch.position - startPos;
-                    swap = true;
+                    swipe = true;
                     break;
                 case TouchPhase.Ended:
 
@@ -423,10 +423,10 @@ public class Youtube_Extraktor : MonoBehaviour
 
         if (!islock)
         {
-            if (HoldTime >= 1 || (swap && HoldTime >0.5f))
+            if (HoldTime >= 1 || (swipe && HoldTime >0.5f))
             {
                 showhover = !showhover;
-                swap = false;
+                swipe = false;
                 HoldTime = 0;
             }
 
@@ -476,7 +476,7 @@ public class Youtube_Extraktor : MonoBehaviour
         #region
         if (videoPlayer.time / (videoPlayer.frameCount / videoPlayer.frameRate) > 0.989f && closevideo != true)
         {
-            if (playoce)
+            if (repeat)
             {
                 videoPlayer.time = 0;
                 videoPlayer.Play();
