@@ -18,7 +18,7 @@ public class AutoDot : MonoBehaviour
     public GameObject multiMiror;
     private int Shape = 0;
     private int dotx = 20;
-    private string[] beta = new string[] { "1", "2", "3" };
+    private string[] shapes = new string[] { "1", "2", "3" };
     /// <summary>
     /// Index of the answer sprite in the loaded image/ABC list: 27 to 33 after generateEye, and -1
     /// before it runs.
@@ -35,7 +35,7 @@ public class AutoDot : MonoBehaviour
     {
     }
     /// <summary>
-    /// Must be 0, 1 or 2, because it indexes the three-entry beta array when the dots are made.
+    /// Must be 0, 1 or 2, because it indexes the three-entry shapes array when the dots are made.
     /// </summary>
     public void setShape(int shape)
     {
@@ -65,14 +65,14 @@ public class AutoDot : MonoBehaviour
             GameObject game = Instantiate(Resources.Load("Button/dot"), transform.position, transform.rotation) as GameObject;
             game.transform.SetParent(multi.transform, false);
             game.GetComponent<Image>().color = new Color32((byte)Random.Range(0, 255), (byte)Random.Range(0, 255), (byte)Random.Range(0, 255), 100);
-            game.GetComponent<Image>().sprite = Resources.Load<Sprite>("image/" + beta[Shape]);
+            game.GetComponent<Image>().sprite = Resources.Load<Sprite>("image/" + shapes[Shape]);
         }
         for (int i = 0; i < dotx * dotx; i++)
         {
             GameObject game = Instantiate(Resources.Load("Button/dot"), transform.position, transform.rotation) as GameObject;
             game.transform.SetParent(multiMiror.transform, false);
             game.GetComponent<Image>().color = new Color32((byte)randMiror.x, (byte)randMiror.y, (byte)randMiror.z, 100);
-            game.GetComponent<Image>().sprite = Resources.Load<Sprite>("image/" + beta[Shape]);
+            game.GetComponent<Image>().sprite = Resources.Load<Sprite>("image/" + shapes[Shape]);
         }
     }
 }

@@ -8,7 +8,7 @@ using System;
 public class autodestroy : MonoBehaviour
 {
     RectTransform myrect;
-    float temporary;
+    float endtime;
 
     // Use this for initialization
     void Start()
@@ -16,13 +16,13 @@ public class autodestroy : MonoBehaviour
         myrect = gameObject.GetComponent<RectTransform>();
         float randval = UnityEngine.Random.Range(0.1f, 0.7f);
         myrect.localScale = new Vector3(randval, randval, 1);
-        temporary = Time.time + 15;
+        endtime = Time.time + 15;
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (temporary < Time.time)
+        if (endtime < Time.time)
         {
             Destroy(gameObject);
         }

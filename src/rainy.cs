@@ -3,18 +3,18 @@ using UnityEngine;
 public class rainy : MonoBehaviour
 {
     RectTransform myrect;
-    float temporary;
+    float endtime;
     // Use this for initialization
     void Start()
     {
         myrect = gameObject.GetComponent<RectTransform>();
-        temporary = Time.time + 2;
+        endtime = Time.time + 2;
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (temporary < Time.time)
+        if (endtime < Time.time)
         {
             Destroy(gameObject);
         }

@@ -5,7 +5,7 @@ public class random : MonoBehaviour
 {
     int targetx, targety, targetz;
     Image myimage;
-    int tmp1 = 255, tmp2 = 255, tmp3 = 255;
+    int currentx = 255, currenty = 255, currentz = 255;
     void Start()
     {
         myimage = gameObject.GetComponent<Image>();
@@ -26,31 +26,31 @@ public class random : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (tmp1 > targetx)
+        if (currentx > targetx)
         {
-            tmp1--;
+            currentx--;
         }
-        else if (tmp1 < targetx)
+        else if (currentx < targetx)
         {
-            tmp1++;
+            currentx++;
         }
-        if (tmp2 > targety)
+        if (currenty > targety)
         {
-            tmp2--;
+            currenty--;
         }
-        else if (tmp2 < targety)
+        else if (currenty < targety)
         {
-            tmp2++;
+            currenty++;
         }
-        if (tmp3 > targetz)
+        if (currentz > targetz)
         {
-            tmp3--;
+            currentz--;
         }
-        else if (tmp3 < targetz)
+        else if (currentz < targetz)
         {
-            tmp3++;
+            currentz++;
         }
-        myimage.color = new Color32((byte)tmp1, (byte)tmp2, (byte)tmp3, 255);
+        myimage.color = new Color32((byte)currentx, (byte)currenty, (byte)currentz, 255);
 
     }
     IEnumerator MyCoroutine(float secon)

@@ -19,7 +19,7 @@ public class spawneranimator : MonoBehaviour
 		int ran = UnityEngine.Random.Range (0, 4);
 
 		if (ran == 0) {
-			StartCoroutine(MyCoroutine(0.3f));
+			StartCoroutine(MyCoroutinesalju(0.3f));
 		} else if(ran == 1) {
 			StartCoroutine (MyCoroutineleaf (0.3f));
 		}
@@ -36,7 +36,7 @@ public class spawneranimator : MonoBehaviour
 		}
 	}
 
-	IEnumerator MyCoroutine(float secon){
+	IEnumerator MyCoroutinesalju(float secon){
 
 		while(true){
 			yield return new WaitForSeconds(secon);
