@@ -22,15 +22,15 @@ public class AutoFolder : MonoBehaviour {
     /// A count from one to five resets the grid to the top and stops scrolling, but only after
     /// Update has cached myrect. Zero, or six and up, enables scrolling and stores the count.
     /// </summary>
-    public void generateButton(int gui) {
-        if (gui < ButtonToDisplay && gui > 0) {
+    public void generateButton(int count) {
+        if (count < ButtonToDisplay && count > 0) {
             if (myrect != null) {
                 myrect.offsetMax = new Vector2(0, 0);
                 buttonGenerated = false;
             }
         } else {
             buttonGenerated = true;
-            Maxbutton = gui;
+            Maxbutton = count;
         }
     }
     // Update is called once per frame

@@ -25,7 +25,7 @@ public class multiLang : MonoBehaviour
 	static string[] waituntil = {"Wait until Loading is complete","Tunggu sampai Loading Selesai","Attendez que le chargement soit terminé","Warten Sie, bis der Ladevorgang abgeschlossen ist","Attendere fino al termine del caricamento","Espere hasta que se complete la carga","Espere até que o carregamento esteja completo"};
 	static string[] error = {"Error !!! Cant Save official video","Kesalahan !!! Tidak Dapat Menyimpan video resmi","Erreur !!! Impossible d'enregistrer la vidéo officielle","Error !!! Das offizielle Video kann nicht gespeichert werden","Errore !!! Impossibile salvare il video ufficiale","Error !!! No puedes guardar el video oficial","Erro !!! Não é possível salvar o vídeo oficial"};
 	static string[] passw = {"Incorrect or Unsuitable Password","Pasword Salah Atau Tidak Cocok","Mot de passe incorrect ou inapproprié","Falsches oder ungeeignetes Passwort","Password errata o non adatta","Contraseña incorrecta o inadecuada","Senha Incorreta ou Inadequada"};
-	private static readonly Dictionary<SystemLanguage, string> COUTRY_CODES = new Dictionary<SystemLanguage, string> {
+	private static readonly Dictionary<SystemLanguage, string> COUNTRY_CODES = new Dictionary<SystemLanguage, string> {
 		
 		{SystemLanguage.Afrikaans, "af"},
 		{SystemLanguage.Arabic, "ar"},

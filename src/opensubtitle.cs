@@ -94,9 +94,9 @@ public class opensubtitle : MonoBehaviour
 					AllOpen.Add(curdir);
 					GameObject panel = Instantiate(Resources.Load("Button/filespawn"), transform.position, transform.rotation) as GameObject;
 					panel.transform.SetParent(PanelFile.transform, false);
-					string[] namar = curdir.Split(getslash()[0]);
+					string[] title = curdir.Split(getslash()[0]);
 
-					panel.transform.Find("Text").GetComponent<Text>().text = namar[namar.Length - 1];
+					panel.transform.Find("Text").GetComponent<Text>().text = title[title.Length - 1];
 
 					panel.GetComponent<AllId>().curId = curdir;
 					panel.GetComponent<Button>().onClick.AddListener(() => { 
@@ -113,9 +113,9 @@ public class opensubtitle : MonoBehaviour
 					AllOpen.Add (curdir);
 					GameObject panel = Instantiate (Resources.Load ("Button/filespawn"), transform.position, transform.rotation) as GameObject;
 					panel.transform.SetParent (PanelFile.transform, false);
-					string[] namar = curdir.Split (getslash()[0]);
+					string[] title = curdir.Split (getslash()[0]);
 
-					panel.transform.Find ("Text").GetComponent<Text> ().text = namar [namar.Length - 1];
+					panel.transform.Find ("Text").GetComponent<Text> ().text = title [title.Length - 1];
 					panel.transform.Find ("icn").GetComponent<Image> ().sprite =Resources.Load<Sprite>("image/subtile");
 					
 

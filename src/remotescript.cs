@@ -110,8 +110,8 @@ public class remotescript : MonoBehaviour
 					// Rebuilt here so the index wraps against the current number of category
 					// tiles.
 					menu.Clear();
-					var ww = GameObject.Find ("PanelMenu");
-					foreach (Transform item in ww.transform) {
+					var panel = GameObject.Find ("PanelMenu");
+					foreach (Transform item in panel.transform) {
 						menu.Add(item.gameObject);
 					}
 
@@ -126,10 +126,10 @@ public class remotescript : MonoBehaviour
 					// 200 and spacing of 20, tile 5 gives (5 + 1) × 220 = 1320, so offsetMin.x
 					// becomes -1320.
 					if (indextmenu > 3) {
-						var offset = (indextmenu + 1) * (ww.GetComponent<GridLayoutGroup> ().cellSize.x + ww.GetComponent<GridLayoutGroup> ().spacing.x);
-						ww.GetComponent<RectTransform>().offsetMin = new Vector2(-offset, 0);
+						var offset = (indextmenu + 1) * (panel.GetComponent<GridLayoutGroup> ().cellSize.x + panel.GetComponent<GridLayoutGroup> ().spacing.x);
+						panel.GetComponent<RectTransform>().offsetMin = new Vector2(-offset, 0);
 					} else {
-						ww.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);
+						panel.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);
 					}
 					// Copies timesecon into firsttime on katagoriLink just before the tile's click
 					// is invoked, the same step taken before opening a video.
@@ -142,8 +142,8 @@ public class remotescript : MonoBehaviour
 				}
 				else if (GameObject.Find ("dont").GetComponent<CreateServer> ().recevied.Contains ("right")) {
 					menu.Clear();
-					var ww = GameObject.Find ("PanelMenu");
-					foreach (Transform item in ww.transform) {
+					var panel = GameObject.Find ("PanelMenu");
+					foreach (Transform item in panel.transform) {
 						menu.Add(item.gameObject);
 					}
 					// Stepping right from the last tile returns to tile 0, which also resets the
@@ -154,10 +154,10 @@ public class remotescript : MonoBehaviour
 						indextmenu = 0;
 					}
 					if (indextmenu > 3) {
-						var offset = (indextmenu + 1) * (ww.GetComponent<GridLayoutGroup> ().cellSize.x + ww.GetComponent<GridLayoutGroup> ().spacing.x);
-						ww.GetComponent<RectTransform>().offsetMin = new Vector2(-offset, 0);
+						var offset = (indextmenu + 1) * (panel.GetComponent<GridLayoutGroup> ().cellSize.x + panel.GetComponent<GridLayoutGroup> ().spacing.x);
+						panel.GetComponent<RectTransform>().offsetMin = new Vector2(-offset, 0);
 					} else {
-						ww.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);
+						panel.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);
 					}
 					GameObject.Find ("MainSrc").GetComponent<katagoriLink> ().firsttime = GameObject.Find ("MainSrc").GetComponent<katagoriLink> ().timesecon;
 					menu [indextmenu].GetComponent<Button> ().onClick.Invoke ();
@@ -165,7 +165,7 @@ public class remotescript : MonoBehaviour
 					indextvideo = 0;
 				}
 				else if (GameObject.Find ("dont").GetComponent<CreateServer> ().recevied.Contains ("vidlv")) {
-					var ww = GameObject.Find ("PanelVideo");
+					var panel = GameObject.Find ("PanelVideo");
 
 					if (indextvideo > 0) {
 						indextvideo--;
@@ -175,21 +175,21 @@ public class remotescript : MonoBehaviour
 					// Unlike the menu, the video panel scrolls from the first tile on, with no
 					// threshold and no +1. Tile 2 with a width of 200 and spacing of 20 shifts the
 					// panel by 2 × 220 = 440.
-					var offset = (indextvideo) * (ww.GetComponent<GridLayoutGroup> ().cellSize.x + ww.GetComponent<GridLayoutGroup> ().spacing.x);
-					ww.GetComponent<RectTransform>().offsetMin = new Vector2(-offset, 0);
+					var offset = (indextvideo) * (panel.GetComponent<GridLayoutGroup> ().cellSize.x + panel.GetComponent<GridLayoutGroup> ().spacing.x);
+					panel.GetComponent<RectTransform>().offsetMin = new Vector2(-offset, 0);
 					// The selection is shown by colour only; no click is sent until entr arrives.
 					setcolor (indextvideo);	
 					GameObject.Find ("dont").GetComponent<CreateServer> ().boadcast = false;
 				}
 				else if (GameObject.Find ("dont").GetComponent<CreateServer> ().recevied.Contains ("vidrg")) {
-					var ww = GameObject.Find ("PanelVideo");
+					var panel = GameObject.Find ("PanelVideo");
 					if (indextvideo < video.Count-1) {
 						indextvideo++;
 					} else {
 						indextvideo = 0;
 					}
-					var offset = (indextvideo) * (ww.GetComponent<GridLayoutGroup> ().cellSize.x + ww.GetComponent<GridLayoutGroup> ().spacing.x);
-					ww.GetComponent<RectTransform>().offsetMin = new Vector2(-offset, 0);
+					var offset = (indextvideo) * (panel.GetComponent<GridLayoutGroup> ().cellSize.x + panel.GetComponent<GridLayoutGroup> ().spacing.x);
+					panel.GetComponent<RectTransform>().offsetMin = new Vector2(-offset, 0);
 					setcolor (indextvideo);	
 					GameObject.Find ("dont").GetComponent<CreateServer> ().boadcast = false;
 				}
@@ -260,8 +260,8 @@ public class remotescript : MonoBehaviour
 		// tiles added or removed by a category change.
 		if (SceneManager.GetActiveScene().name == "MainScene") {
 			video.Clear ();
-			var ww = GameObject.Find ("PanelVideo");
-			foreach (Transform item in ww.transform) {
+			var panel = GameObject.Find ("PanelVideo");
+			foreach (Transform item in panel.transform) {
 				video.Add(item.gameObject);
 			}
 		}

@@ -157,9 +157,9 @@ public class videoID : MonoBehaviour
         {
             if (!checker)
             {
-                var bariks = URLVID.Split(getslash()[0]);
-                var paths = GetAndroidExternalFilesDir2() + "/tnbl/" + bariks[bariks.Length - 1].Remove(bariks[bariks.Length - 1].LastIndexOf(".")) + ".jpg";
-                textdownl.GetComponent<Text>().text = bariks[bariks.Length - 1].Remove(bariks[bariks.Length - 1].LastIndexOf("."));
+                var title = URLVID.Split(getslash()[0]);
+                var paths = GetAndroidExternalFilesDir2() + "/tnbl/" + title[title.Length - 1].Remove(title[title.Length - 1].LastIndexOf(".")) + ".jpg";
+                textdownl.GetComponent<Text>().text = title[title.Length - 1].Remove(title[title.Length - 1].LastIndexOf("."));
                 download.gameObject.SetActive(false);
                 if (!File.Exists(paths))
                 {
@@ -187,12 +187,12 @@ public class videoID : MonoBehaviour
                             {
                                 byte[] bytes = tex.EncodeToJPG();
                                 Destroy(tex);
-                                File.WriteAllBytes(GetAndroidExternalFilesDir2() + "/tnbl/" + bariks[bariks.Length - 1].Remove(bariks[bariks.Length - 1].LastIndexOf(".")) + ".jpg", bytes);
+                                File.WriteAllBytes(GetAndroidExternalFilesDir2() + "/tnbl/" + title[title.Length - 1].Remove(title[title.Length - 1].LastIndexOf(".")) + ".jpg", bytes);
                                 checker = true;
                             }
                             GameObject.Find("MainSrc").GetComponent<katagoriLink>().ready = false;
 
-                            StartCoroutine(loadtextureinternal(GetAndroidExternalFilesDir2() + "/tnbl/" + bariks[bariks.Length - 1].Remove(bariks[bariks.Length - 1].LastIndexOf(".")) + ".jpg"));
+                            StartCoroutine(loadtextureinternal(GetAndroidExternalFilesDir2() + "/tnbl/" + title[title.Length - 1].Remove(title[title.Length - 1].LastIndexOf(".")) + ".jpg"));
                         }
 
                     }
