@@ -159,7 +159,7 @@ public class diskManager : MonoBehaviour
                   || DirName.ToLower().EndsWith(".mpeg")
                   || DirName.ToLower().EndsWith(".webm")
                   || DirName.ToLower().EndsWith(".ogv")
-                  || DirName.ToLower().EndsWith(".wp8"))
+                  || DirName.ToLower().EndsWith(".vp8"))
                 {
                     string url = Path + getslash() + DirName;
 
@@ -259,7 +259,7 @@ public class diskManager : MonoBehaviour
                   || DirName.ToLower().EndsWith(".mpeg")
                   || DirName.ToLower().EndsWith(".webm")
                   || DirName.ToLower().EndsWith(".ogv")
-                  || DirName.ToLower().EndsWith(".wp8"))
+                  || DirName.ToLower().EndsWith(".vp8"))
                 {
                     AllOpen.Add(DirName);
 
@@ -362,7 +362,7 @@ public class diskManager : MonoBehaviour
                   || DirName.ToLower().EndsWith(".mpeg")
                   || DirName.ToLower().EndsWith(".webm")
                   || DirName.ToLower().EndsWith(".ogv")
-                  || DirName.ToLower().EndsWith(".wp8"))
+                  || DirName.ToLower().EndsWith(".vp8"))
                 {
                     if (DirName.ToLower().Contains(search.ToLower()))
                     {
