@@ -223,7 +223,7 @@ public class PlayerTests : IDisposable
         Send("once", () => host.Run("screen").Contains("  repeat [ 255,0,0,255]"));
         Send("backme", () => SceneManager.GetActiveScene().name == "MainScene");
 
-        using (var phone = new UdpClient("127.0.0.1", 8888))
+        using (var phone = new UdpClient("127.0.0.1", App.Get<CreateServer>("dont").port))
             phone.Send(Encoding.UTF8.GetBytes("quit"), 4);
         host.Until(() => Application.quitting);
     }
