@@ -215,8 +215,7 @@ public class Youtube_Extraktor : MonoBehaviour
         {
             linkcount = linkNext.Count - 1;
         }
-        string urllink = linkNext[linkcount > 0 ? linkcount - 1 : linkNext.Count - 1];
-        return urllink;
+        return linkNext[linkcount > 0 ? linkcount - 1 : linkNext.Count - 1];
     }
 
     void stopall()
